@@ -56,9 +56,6 @@ namespace EvlaLio
             Factory.Console.EnableSharedOutput = true;
 
             Factory.Console.SendPipeConsoleMessage(null, "Addin has been loaded.");
-            // The OnStartupComplete handler is subscribed a second time here, so each startup logs
-            // and prints twice.
-            OnStartupComplete += Addin_OnStartupComplete;
         }
 
         private void Addin_OnStartupComplete(ref Array custom)

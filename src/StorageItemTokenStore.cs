@@ -76,6 +76,7 @@ namespace EvlaLio
             _refreshToken.Delete();
             _expiresIn.Delete();
             Save();
+            InitStorage();
             OnChanged();
         }
 

@@ -37,7 +37,7 @@ namespace EvlaLio.Client
             // ANSI code page, not UTF-8, so ids and secrets that are not ASCII depend on the
             // machine's locale.
             _clientAuth = Convert.ToBase64String(Encoding.Default.GetBytes(clientId + ":" + clientSecret));
-            _client = new RestClient(BaseUrl);
+            _client = new RestClient(Environment.GetEnvironmentVariable("EVLALIO_API_URL") ?? BaseUrl);
             _client.Authenticator = new NorreTecOAuth2Authenticator(store);
             SyncContext = SynchronizationContext.Current;
         }
@@ -50,22 +50,22 @@ namespace EvlaLio.Client
 
         public void GetRecruitmentsAsync(int companyId, int offset, int limit, string prefix, Action<RecruitmentCollection> callback)
         {
-            // All four values are filled in as URL segments, so the query keeps the form
+            // All four values go out as query string parameters, so the query keeps the form
             // companyId=..&Offset=..&Limit=..&Prefix=.. even when prefix is empty.
-            var restRequrest = new RestRequest("Recruitments?companyId={companyId}&Offset={Offset}&Limit={Limit}&Prefix={Prefix}");
-            restRequrest.AddParameter("companyId", companyId, ParameterType.UrlSegment);
-            restRequrest.AddParameter("Offset", offset, ParameterType.UrlSegment);
-            restRequrest.AddParameter("Limit", limit, ParameterType.UrlSegment);
-            restRequrest.AddParameter("Prefix", prefix, ParameterType.UrlSegment);
+            var restRequrest = new RestRequest("Recruitments");
+            restRequrest.AddParameter("companyId", companyId, ParameterType.QueryString);
+            restRequrest.AddParameter("Offset", offset, ParameterType.QueryString);
+            restRequrest.AddParameter("Limit", limit, ParameterType.QueryString);
+            restRequrest.AddParameter("Prefix", prefix, ParameterType.QueryString);
             ExecuteAsync(restRequrest, callback);
         }
 
         public void AddCandidate(int companyId, Candidate candidate)
         {
             Notify(string.Format(Strings.NotifyAddingCandidateToSystem, candidate));
-            var request = new RestRequest("Candidates?companyId={companyId}");
+            var request = new RestRequest("Candidates");
             request.Method = Method.POST;
-            request.AddParameter("companyId", companyId, ParameterType.UrlSegment);
+            request.AddParameter("companyId", companyId, ParameterType.QueryString);
             // Only the name and mail are sent. Files and resumes go up separately once the service
             // has assigned the id.
             request.AddJsonBody(new { candidate.FirstName,candidate.LastName,candidate.Mail, });
@@ -85,8 +85,8 @@ namespace EvlaLio.Client
             {
                 // The progress counter is 1-based, for example "2 of 3".
                 Notify(string.Format(Strings.ProgressStatusAddingAttachment, ++i, candidate.Attachments.Count, candidate));
-                var request = new RestRequest("Candidates/{id}/CustomFIles?companyId={companyId}");
-                request.AddParameter("companyId", companyId, ParameterType.UrlSegment);
+                var request = new RestRequest("Candidates/{id}/CustomFIles");
+                request.AddParameter("companyId", companyId, ParameterType.QueryString);
                 request.AddParameter("id", candidate.Id, ParameterType.UrlSegment);
                 request.Method = Method.POST;
                 request.AddFile(attachment.FileName, attachment.Data, attachment.FileName);
@@ -112,8 +112,8 @@ namespace EvlaLio.Client
             {
                 Notify(string.Format(Strings.ProgressStatusAddingResume,
                                      ++i, candidate.Resumes.Count, candidate));
-                var request = new RestRequest("Candidates/{id}/CvFiles/{languageCode}?companyId={companyId}");
-                request.AddParameter("companyId", companyId, ParameterType.UrlSegment);
+                var request = new RestRequest("Candidates/{id}/CvFiles/{languageCode}");
+                request.AddParameter("companyId", companyId, ParameterType.QueryString);
                 request.AddParameter("id", candidate.Id, ParameterType.UrlSegment);
                 request.AddParameter("languageCode", "pl", ParameterType.UrlSegment);
                 request.Method = Method.POST;
@@ -125,9 +125,9 @@ namespace EvlaLio.Client
         public void AddApplication(int companyId, Candidate candidate, int recruitmentId)
         {
             Notify(string.Format(Strings.NotifyAddingCandidateToRecruitment, candidate));
-            var request = new RestRequest("Recruitments/{id}/CandidateApplications?companyId={companyId}");
+            var request = new RestRequest("Recruitments/{id}/CandidateApplications");
             request.Method = Method.POST;
-            request.AddParameter("companyId", companyId, ParameterType.UrlSegment);
+            request.AddParameter("companyId", companyId, ParameterType.QueryString);
             request.AddParameter("id", recruitmentId, ParameterType.UrlSegment);            
             request.AddJsonBody(new {candidate.Id});
             // The id is sent as a JSON body, but the Content-Type header is set to text/plain.
@@ -142,7 +142,7 @@ namespace EvlaLio.Client
         /// </summary>
         public void ObtainAccessToken(string userName, string password, bool remember)
         {
-            var client = new RestClient("https://authorization-api.hiring-platform.example");
+            var client = new RestClient(Environment.GetEnvironmentVariable("EVLALIO_AUTH_URL") ?? "https://authorization-api.hiring-platform.example");
             var request = new RestRequest("oAuth/Token");
             request.Method = Method.POST;
             request.AddParameter("Authorization", "Basic " + _clientAuth, ParameterType.HttpHeader);
@@ -299,8 +299,8 @@ namespace EvlaLio.Client
 
         public IEnumerable<CandidateRecruitment> GetCandidateRecruitments(int companyId, int candidateId)
         {
-            var request = new RestRequest("Candidates/{id}/Recruitments?companyId={companyId}");
-            request.AddParameter("companyId", companyId, ParameterType.UrlSegment);
+            var request = new RestRequest("Candidates/{id}/Recruitments");
+            request.AddParameter("companyId", companyId, ParameterType.QueryString);
             request.AddParameter("id", candidateId, ParameterType.UrlSegment);
             request.Method = Method.GET;
 

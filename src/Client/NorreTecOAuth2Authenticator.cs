@@ -1,4 +1,5 @@
 using RestSharp;
+using RestSharp.Authenticators;
 
 namespace EvlaLio.Client
 {
@@ -15,11 +16,11 @@ namespace EvlaLio.Client
             this.store = store;
         }
 
-        public override void Authenticate(IRestClient client, IRestRequest request)
+        protected override Parameter GetAuthenticationParameter(string accessToken)
         {
             // Reads the store at each call, so a renewed token is used without building a new
             // authenticator.
-            request.AddParameter("Authorization", "Bearer " + store.AccessToken, ParameterType.HttpHeader);
+            return new Parameter("Authorization", "Bearer " + store.AccessToken, ParameterType.HttpHeader);
         }
     }
 }
