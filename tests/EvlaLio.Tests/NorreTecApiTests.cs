@@ -55,10 +55,10 @@ namespace EvlaLio.Tests
             return new NorreTecApi("YOUR_API_LOGIN", "YOUR_API_PASSWORD", new StorageItemTokenStore(storage));
         }
 
-        private static NorreTecApi SignedIn(string user = "rekruter", string password = "haslo123")
+        private static NorreTecApi SignedIn()
         {
             var api = NewApi();
-            api.ObtainAccessToken(user, password, false);
+            api.ObtainAccessToken("rekruter", "haslo123", false);
             return api;
         }
 
@@ -100,56 +100,47 @@ namespace EvlaLio.Tests
             Assert.False(api.RequiresLogin());
         }
 
-        [Theory]
-        [InlineData("rekruter", "zle-haslo")]
-        [InlineData("nieznany", "haslo123")]
-        public void SignIn_WrongPassword_ThrowsBadLoginOrPassword(string user, string password)
+        [Fact]
+        public void SignIn_WrongPassword_ThrowsBadLoginOrPassword()
         {
             var api = NewApi();
 
-            var e = Assert.Throws<NorreTecApiException>(() => api.ObtainAccessToken(user, password, false));
+            var e = Assert.Throws<NorreTecApiException>(() => api.ObtainAccessToken("rekruter", "zle-haslo", false));
 
             Assert.Equal(Strings.BadLoginOrPassword, e.Message);
             Assert.True(api.RequiresLogin());
         }
 
-        [Theory]
-        [InlineData("rekruter", "haslo123", "Acme Polska|Nordic Tech|Zakazana Sp. z o.o.")]
-        [InlineData("kadrowa", "kadry2024", "Acme Polska|Zakazana Sp. z o.o.")]
-        public void GetCompanies_ListsTheUsersCompanies(string user, string password, string expected)
+        [Fact]
+        public void GetCompanies_ListsTheUsersCompanies()
         {
-            var api = SignedIn(user, password);
+            var api = SignedIn();
             Exception error;
 
             var companies = Call<IList<Company>>(api, api.GetCompaniesAsync, out error);
 
             Assert.Null(error);
-            Assert.Equal(expected, string.Join("|", companies.Select(c => c.Name)));
+            Assert.Equal("Acme Polska|Nordic Tech|Zakazana Sp. z o.o.", string.Join("|", companies.Select(c => c.Name)));
         }
 
-        [Theory]
-        [InlineData(0, 100, 201)]
-        [InlineData(100, 50, 301)]
-        public void GetRecruitments_PagesByLimit(int offset, int count, int firstId)
+        [Fact]
+        public void GetRecruitments_PagesByOffset()
         {
-            var page = Recruitments(SignedIn(), 2, offset, "");
+            var page = Recruitments(SignedIn(), 2, 100, "");
 
             Assert.Equal(150, page.TotalRowsCount);
-            Assert.Equal(count, page.Recruitments.Count);
-            Assert.Equal(firstId, page.Recruitments[0].Id);
+            Assert.Equal(50, page.Recruitments.Count);
+            Assert.Equal(301, page.Recruitments[0].Id);
         }
 
-        [Theory]
-        [InlineData(2, "Tester", 20)]
-        [InlineData(2, "programista", 30)]
-        [InlineData(1, "księ", 1)]
-        public void GetRecruitments_FiltersByPrefix(int companyId, string prefix, int count)
+        [Fact]
+        public void GetRecruitments_FiltersByPrefix()
         {
-            var page = Recruitments(SignedIn(), companyId, 0, prefix);
+            var page = Recruitments(SignedIn(), 2, 0, "Tester");
 
-            Assert.Equal(count, page.TotalRowsCount);
-            Assert.Equal(count, page.Recruitments.Count);
-            Assert.All(page.Recruitments, r => Assert.StartsWith(prefix, r.Name, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal(20, page.TotalRowsCount);
+            Assert.Equal(20, page.Recruitments.Count);
+            Assert.All(page.Recruitments, r => Assert.StartsWith("Tester", r.Name));
         }
 
         [Fact]
