@@ -10,8 +10,8 @@ using NetOffice.OutlookApi.Enums;
 
 namespace NetOffice.OutlookApi.Enums
 {
-    public enum OlDefaultFolders { olFolderInbox = 6, olFolderNotes = 12 }
-    public enum OlStorageIdentifierType { olIdentifyBySubject = 0, olIdentifyByEntryID = 1, olIdentifyByMessageClass = 2 }
+    public enum OlDefaultFolders { olFolderNotes = 12 }
+    public enum OlStorageIdentifierType { olIdentifyByEntryID = 1 }
     public enum OlUserPropertyType { olText = 1, olDateTime = 5 }
 }
 

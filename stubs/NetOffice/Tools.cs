@@ -33,9 +33,9 @@ namespace NetOffice
 
 namespace NetOffice.Tools
 {
-    public enum ext_ConnectMode { ext_cm_AfterStartup = 0, ext_cm_Startup = 1, ext_cm_External = 2, ext_cm_CommandLine = 3 }
-    public enum RegistrySaveLocation { LocalMachine = 0, CurrentUser = 1 }
-    public enum RegisterMode { Replace = 0, CallBefore = 1, CallAfter = 2, CallBeforeAndAfter = 3 }
+    public enum ext_ConnectMode { ext_cm_Startup = 1 }
+    public enum RegistrySaveLocation { CurrentUser = 1 }
+    public enum RegisterMode { CallBeforeAndAfter = 3 }
     public enum RegisterCall { Replace = 0, CallBefore = 1, CallAfter = 2 }
     public enum RegisterErrorMethodKind { Register = 0, UnRegister = 1 }
     public enum ErrorMethodKind { OnConnection = 0, OnStartupComplete = 1 }
@@ -57,14 +57,7 @@ namespace NetOffice.Tools
     {
         public COMAddinAttribute(string name, string description, int loadBehavior)
         {
-            Name = name;
-            Description = description;
-            LoadBehavior = loadBehavior;
         }
-
-        public string Name { get; private set; }
-        public string Description { get; private set; }
-        public int LoadBehavior { get; private set; }
     }
 
     /// <summary>
@@ -86,10 +79,7 @@ namespace NetOffice.Tools
     {
         public TweakAttribute(bool enabled)
         {
-            Enabled = enabled;
         }
-
-        public bool Enabled { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -97,10 +87,7 @@ namespace NetOffice.Tools
     {
         public RegistryLocationAttribute(RegistrySaveLocation value)
         {
-            Value = value;
         }
-
-        public RegistrySaveLocation Value { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Method)]
@@ -108,10 +95,7 @@ namespace NetOffice.Tools
     {
         public RegisterFunctionAttribute(RegisterMode value)
         {
-            Value = value;
         }
-
-        public RegisterMode Value { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Method)]
@@ -119,10 +103,7 @@ namespace NetOffice.Tools
     {
         public UnRegisterFunctionAttribute(RegisterMode value)
         {
-            Value = value;
         }
-
-        public RegisterMode Value { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Method)]

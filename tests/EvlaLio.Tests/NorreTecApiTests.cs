@@ -51,7 +51,7 @@ namespace EvlaLio.Tests
             var folder = Path.Combine(Path.GetTempPath(), "evlalio-" + Guid.NewGuid().ToString("N"));
             var storage = new NetOffice.OutlookApi.Application(folder).Session
                 .GetDefaultFolder(OlDefaultFolders.olFolderNotes)
-                .GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyBySubject);
+                .GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyByEntryID);
             return new NorreTecApi("YOUR_API_LOGIN", "YOUR_API_PASSWORD", new StorageItemTokenStore(storage));
         }
 

@@ -13,7 +13,7 @@ namespace EvlaLio.Tests
     /// <summary>
     /// Runs a WinForms message loop on its own STA thread with the host's context, as the host
     /// does, and plays the user:
-    /// every message box is recorded in Messages and answered by Answer; OnForm is shown every
+    /// every message box is recorded in Messages and answered Yes or OK; OnForm is shown every
     /// other open form on each tick. Message boxes are recognised the way Mono builds them.
     /// </summary>
     internal sealed class UiSession : IDisposable
@@ -24,7 +24,6 @@ namespace EvlaLio.Tests
         private readonly Form _anchor;
         private System.Windows.Forms.Timer _timer;
 
-        public Func<string, DialogResult> Answer = text => DialogResult.Yes;
         public Action<Form> OnForm = form => { };
 
         public UiSession()
@@ -127,9 +126,7 @@ namespace EvlaLio.Tests
                     _messages.Add(message);
                 }
                 _answered.Add(form);
-                var buttons = form.Controls.OfType<Button>().ToList();
-                var answer = Answer(message).ToString();
-                var button = buttons.FirstOrDefault(b => b.Text == answer) ?? buttons.First();
+                var button = form.Controls.OfType<Button>().First();
                 // A box raised by the sending thread belongs to that thread's loop.
                 form.BeginInvoke(new Action(button.PerformClick));
             }
