@@ -28,7 +28,8 @@ namespace EvlaLio.Tests
                 Assert.Equal(new[] { 1, 2, 3 }, picker.AvailibleCompanies.Select(c => c.Id));
 
                 ui.Invoke(() => picker.SelectedCompany = picker.AvailibleCompanies.Single(c => c.Id == 3));
-                Assert.True(ui.WaitFor(() => picker.AvailibleCompanies.Count == 2 && picker.SelectedCompany.Id == 1));
+                // Acme, reselected, lists its 6 recruitments again before another company is chosen.
+                Assert.True(ui.WaitFor(() => picker.AvailibleCompanies.Count == 2 && picker.SelectedCompany.Id == 1 && picker.AvailibleRecruitments.Count == 7));
 
                 ui.Invoke(() => picker.SelectedCompany = picker.AvailibleCompanies.Single(c => c.Id == 2));
                 Assert.True(ui.WaitFor(() => picker.AvailibleRecruitments.LastOrDefault() is RecruitmentPager));

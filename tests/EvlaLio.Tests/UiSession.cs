@@ -44,20 +44,36 @@ namespace EvlaLio.Tests
         private static Form StartLoop()
         {
             Form anchor = null;
+            Exception failure = null;
             var ready = new ManualResetEventSlim();
             var thread = new Thread(() =>
             {
-                anchor = new Form();
-                anchor.Handle.ToString();
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                SynchronizationContext.SetSynchronizationContext(new OutlookHost.UiContext());
-                ready.Set();
+                try
+                {
+                    anchor = new Form();
+                    anchor.Handle.ToString();
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    SynchronizationContext.SetSynchronizationContext(new OutlookHost.UiContext());
+                }
+                catch (Exception exception)
+                {
+                    failure = exception;
+                    return;
+                }
+                finally
+                {
+                    ready.Set();
+                }
                 Application.Run();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
             ready.Wait();
+            if (failure != null)
+            {
+                throw new InvalidOperationException("The UI loop did not start.", failure);
+            }
             return anchor;
         }
 
