@@ -40,6 +40,9 @@ namespace EvlaLio.View
         /// </summary>
         private void _model_StateChanged(object sender, StateChangedEventArgs e)
         {
+            // The model may change the company by itself (RemoveCompanyById): show its choice.
+            comboBoxCompanies.DataBindings["SelectedItem"].ReadValue();
+
             if (_model.SelectedCompany == null)
             {
                 confirmationProvider.SetError(comboBoxCompanies, string.Empty);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -106,9 +105,7 @@ namespace EvlaLio.Tests
                 {
                     UiSession.Find<CheckBox>(form, "checkBoxInRecruitment").Checked = true;
                     var combo = UiSession.Find<ComboBox>(form, "comboBoxRecruitment");
-                    combo.SelectedItem = combo.Items.OfType<Recruitment>().Single(x => x.Id == 101);
-                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(combo, new object[] { EventArgs.Empty });
+                    UiSession.Choose(combo, combo.Items.OfType<Recruitment>().Single(x => x.Id == 101));
                     UiSession.Find<Button>(form, "buttonSend").PerformClick();
                 });
 

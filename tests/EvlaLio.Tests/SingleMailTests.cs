@@ -86,13 +86,12 @@ namespace EvlaLio.Tests
                 Assert.Equal(Strings.ProvideFirstName, ui.Invoke(() => errors.GetError(firstName)));
                 ui.Invoke(() => firstName.Text = "Janek");
 
+                var companies = UiSession.Find<ComboBox>(view, "comboBoxCompanies");
                 var recruitments = UiSession.Find<ComboBox>(view, "comboBoxRecruitment");
-                ui.Invoke(() =>
-                {
-                    recruitments.SelectedItem = recruitments.Items.Cast<Recruitment>().Single(r => r.Id == 101);
-                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(recruitments, new object[] { EventArgs.Empty });
-                });
+                ui.Invoke(() => UiSession.Choose(companies, companies.Items.Cast<Model.Company>().Single(c => c.Id == 3)));
+                // The forbidden company is dropped: the box shows Acme Polska again, with its 6 recruitments.
+                Assert.True(ui.WaitFor(() => companies.Text == "Acme Polska" && recruitments.Items.Count == 7));
+                ui.Invoke(() => UiSession.Choose(recruitments, recruitments.Items.Cast<Recruitment>().Single(r => r.Id == 101)));
                 ui.Invoke(() => send.PerformClick());
                 Assert.True(ui.WaitFor(() => view.IsDisposed));
 

@@ -117,6 +117,16 @@ namespace EvlaLio.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>
+        /// Selects the item as a user's pick does, SelectionChangeCommitted included.
+        /// </summary>
+        public static void Choose(ComboBox combo, object item)
+        {
+            combo.SelectedItem = item;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(combo, new object[] { EventArgs.Empty });
+        }
+
         public static IEnumerable<T> OpenForms<T>()
         {
             return Application.OpenForms.OfType<T>().ToList();
