@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using EvlaLio.Client;
@@ -91,7 +92,7 @@ namespace EvlaLio
                 }
                 if (_store == null)
                 {
-                    var storage = Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderNotes).GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyByEntryID);
+                    var storage = Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderNotes).GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyBySubject);
                     _store = new StorageItemTokenStore(storage);
                     // Every change to the token store refreshes the enabled state of the ribbon's
                     // logout button.
@@ -223,11 +224,16 @@ namespace EvlaLio
             foreach (var mail in mails)
             {
                 IDictionary<string, byte[]> attachments = new Dictionary<string, byte[]>();
-                // Attachments are keyed by file name, so two attachments with the same name in one
-                // mail make Add throw.
+                // Attachments are keyed by file name; of two attachments with the same name in one
+                // mail, the later one is numbered, as "name (2).ext".
                 foreach (Attachment itemAttachment in mail.Attachments)
                 {
-                    attachments.Add(itemAttachment.FileName, ExtractDataFromAttachment(itemAttachment));
+                    var fileName = itemAttachment.FileName;
+                    for (int i = 2; attachments.ContainsKey(fileName); i++)
+                    {
+                        fileName = string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(itemAttachment.FileName), i, Path.GetExtension(itemAttachment.FileName));
+                    }
+                    attachments.Add(fileName, ExtractDataFromAttachment(itemAttachment));
                 }
                 var senderName = mail.SenderName;
                 var senderAddress = mail.SenderEmailAddress;

@@ -90,7 +90,7 @@ namespace EvlaLio
         {
             // A storage item that already holds the three properties reuses them. Any other count
             // adds a new set of properties.
-            if (_storage.Size == 3)
+            if (_storage.UserProperties.Count == 3)
             {
                 _accessToken = _storage.UserProperties[ACCESS_TOKEN];
                 _refreshToken = _storage.UserProperties[REFRESH_TOKEN];

@@ -34,11 +34,13 @@ namespace EvlaLio.Exceptions
             }
             else
             {
-                // Assumes the body is a JSON array; the message stays the base one when the array
-                // is empty or its first item is not an object.
-                JsonArray errors = SimpleJson.DeserializeObject<JsonArray>(response.Content);
+                // The message stays the base one when the body is not a JSON array (empty, an
+                // object or a page), the array is empty or its first item is not an object.
+                object body;
+                SimpleJson.TryDeserializeObject(response.Content, out body);
+                JsonArray errors = body as JsonArray;
 
-                if (errors.Count > 0 && errors[0] is JsonObject)
+                if (errors != null && errors.Count > 0 && errors[0] is JsonObject)
                 {
                     JsonObject error = (JsonObject)errors[0];
                     _errorMessage = new ErrorMessage();

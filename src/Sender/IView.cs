@@ -9,6 +9,7 @@ namespace EvlaLio.Sender
 	internal interface IView
 	{
 		event EventHandler<SendingEventArgs> Sending;
+		event EventHandler Disposed;
 		bool IsDisposed { get; }
 		void Show();
 		void Close();

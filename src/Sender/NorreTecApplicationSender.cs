@@ -44,9 +44,10 @@ namespace EvlaLio.Sender
             View.Sending += SendIfReady;
             _initializationContext = SynchronizationContext.Current;
             Client.SyncContext = _initializationContext;
-            // This is a static, application-wide event; each sender subscribes and is never
-            // unsubscribed here.
+            // This is a static, application-wide event; each sender subscribes and leaves it when
+            // its view is disposed.
             Application.ThreadException += HandleThreadException;
+            View.Disposed += (s, e) => Application.ThreadException -= HandleThreadException;
             Client.BeforeRestCall += Client_BeforeRestCall;
             User = new UserDialogController(View);
         }
@@ -123,6 +124,8 @@ namespace EvlaLio.Sender
                 return;
             }
 
+            View.Sending -= SendIfReady;
+
             var authenticated = true;
 
             // Login runs on the calling thread before the worker starts, so the worker never
@@ -142,8 +145,6 @@ namespace EvlaLio.Sender
         {
             try
             {
-                View.Sending -= SendIfReady;
-
                 if (authenticated)
                 {
                     Send();

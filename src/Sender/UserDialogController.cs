@@ -376,7 +376,7 @@ namespace EvlaLio.Sender
                 {
                     if (ResumesCount > 0)
                     {
-                        question = string.Format(UserDialogResources.WantsToSendAttachmentsQuestionForSingleCandidate, UserDialogResources.System);
+                        question = string.Format(UserDialogResources.WantsToSendResumesAsAttachmentsQuestionForSingleCandidate, UserDialogResources.System);
                     }
                 }
 

@@ -61,10 +61,13 @@ namespace EvlaLio.View
 
         public void Login(AuthenticationViewModel vm)
         {
-            var form = new LoginForm(vm);
-            var dialog = form.ShowDialog();
-            // Anything other than OK, including closing the dialog, marks the login as cancelled.
-            vm.Cancel = (dialog != DialogResult.OK);
+            using (var form = new LoginForm(vm))
+            {
+                var dialog = form.ShowDialog();
+                // Anything other than OK, including closing the dialog, marks the login as
+                // cancelled.
+                vm.Cancel = (dialog != DialogResult.OK);
+            }
         }
 
         public void ShowError(string message)

@@ -45,6 +45,11 @@ namespace EvlaLio.View
         /// </summary>
         public event EventHandler<SendingEventArgs> Sending;
 
+        /// <summary>
+        /// This event is never raised.
+        /// </summary>
+        public event EventHandler Disposed;
+
 
         public bool ShowQuestion(string questionText)
         {

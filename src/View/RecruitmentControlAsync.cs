@@ -95,9 +95,10 @@ namespace EvlaLio.View
 
         private void comboBoxRecruitment_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter reloads recruitments filtered by the typed text. The text is read first
-            // because ResetRecruitments may clear the list and the combo text with it.
-            if (e.KeyChar == (int)Keys.Enter)
+            // Enter reloads recruitments filtered by the typed text, as long as a company is
+            // chosen. The text is read first because ResetRecruitments may clear the list and the
+            // combo text with it.
+            if (e.KeyChar == (int)Keys.Enter && _model.SelectedCompany != null)
             {
                 string text = comboBoxRecruitment.Text;
                 _model.ResetRecruitments();

@@ -79,8 +79,10 @@ namespace EvlaLio.ViewModel
 
                 _selectedCompany = value;
                 // The reset puts a NoRecruitment placeholder first, so "no recruitment" is always
-                // an option.
+                // an option. The previous company's recruitment is no longer chosen: nothing is
+                // until the new company's recruitments load.
                 ResetRecruitments();
+                _selectedRecruitment = null;
                 RaiseStateChanged();
 
                 if (value != null)
@@ -153,9 +155,9 @@ namespace EvlaLio.ViewModel
             // which is the NoRecruitment placeholder.
             SelectedRecruitment = AvailibleRecruitments.FirstOrDefault();
 
-            // A pager entry is appended only while fewer items are listed than the server total;
-            // the placeholder counts toward that number.
-            if (AvailibleRecruitments.Count < _totalRecruitments)
+            // A pager entry is appended only while fewer recruitments are listed than the server
+            // total; the placeholder is not one of them.
+            if (AvailibleRecruitments.Count - 1 < _totalRecruitments)
             {
                 AvailibleRecruitments.Add(new RecruitmentPager());
             }

@@ -11,7 +11,7 @@ using NetOffice.OutlookApi.Enums;
 namespace NetOffice.OutlookApi.Enums
 {
     public enum OlDefaultFolders { olFolderNotes = 12 }
-    public enum OlStorageIdentifierType { olIdentifyByEntryID = 1 }
+    public enum OlStorageIdentifierType { olIdentifyBySubject = 2 }
     public enum OlUserPropertyType { olText = 1, olDateTime = 5 }
 }
 
@@ -84,7 +84,8 @@ namespace NetOffice.OutlookApi
         }
 
         /// <summary>
-        /// Returns the folder's hidden item named storeID, a new empty one when there is none.
+        /// Returns the folder's hidden item whose subject is storeID, a new empty one when there is
+        /// none.
         /// </summary>
         public _StorageItem GetStorage(string storeID, OlStorageIdentifierType storageIdentifierType)
         {
@@ -112,14 +113,6 @@ namespace NetOffice.OutlookApi
                     _userProperties.Add(parts[0], type).Value = Parse(type, parts[2]);
                 }
             }
-        }
-
-        /// <summary>
-        /// Counts the item's user properties.
-        /// </summary>
-        public int Size
-        {
-            get { return _userProperties.Count; }
         }
 
         public UserProperties UserProperties

@@ -36,7 +36,7 @@ namespace EvlaLio.Tests
         private StorageItemTokenStore Store()
         {
             var notes = new Outlook.Application(_data).Session.GetDefaultFolder(OlDefaultFolders.olFolderNotes);
-            return new StorageItemTokenStore(notes.GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyByEntryID));
+            return new StorageItemTokenStore(notes.GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyBySubject));
         }
 
         private StorageItemTokenStore SaveToken(string token)

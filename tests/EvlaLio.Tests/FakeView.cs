@@ -15,6 +15,7 @@ namespace EvlaLio.Tests
     internal class FakeView<T> : IView<T>
     {
         public event EventHandler<SendingEventArgs> Sending;
+        public event EventHandler Disposed;
 
         public readonly List<string> Questions = new List<string>();
         public readonly List<string> Errors = new List<string>();
@@ -37,6 +38,7 @@ namespace EvlaLio.Tests
         public void Close()
         {
             IsDisposed = true;
+            Disposed(this, EventArgs.Empty);
             Closed.Set();
         }
 
@@ -84,7 +86,7 @@ namespace EvlaLio.Tests
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             var store = new StorageItemTokenStore(new NetOffice.OutlookApi.Application(folder).Session
-                .GetDefaultFolder(OlDefaultFolders.olFolderNotes).GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyByEntryID));
+                .GetDefaultFolder(OlDefaultFolders.olFolderNotes).GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyBySubject));
             new NorreTecApi("YOUR_API_LOGIN", "YOUR_API_PASSWORD", store).ObtainAccessToken("rekruter", "haslo123", false);
             return store;
         }

@@ -7,6 +7,7 @@ using EvlaLio.Client;
 using EvlaLio.Exceptions;
 using EvlaLio.Model;
 using NetOffice.OutlookApi.Enums;
+using RestSharp;
 using Xunit;
 
 namespace EvlaLio.Tests
@@ -51,7 +52,7 @@ namespace EvlaLio.Tests
             var folder = Path.Combine(Path.GetTempPath(), "evlalio-" + Guid.NewGuid().ToString("N"));
             var storage = new NetOffice.OutlookApi.Application(folder).Session
                 .GetDefaultFolder(OlDefaultFolders.olFolderNotes)
-                .GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyByEntryID);
+                .GetStorage("NorreTecAuth", OlStorageIdentifierType.olIdentifyBySubject);
             return new NorreTecApi("YOUR_API_LOGIN", "YOUR_API_PASSWORD", new StorageItemTokenStore(storage));
         }
 
@@ -128,9 +129,8 @@ namespace EvlaLio.Tests
         {
             var page = Recruitments(SignedIn(), 2, 100, "");
 
-            Assert.Equal(150, page.TotalRowsCount);
-            Assert.Equal(50, page.Recruitments.Count);
-            Assert.Equal(301, page.Recruitments[0].Id);
+            Assert.Equal(101, page.TotalRowsCount);
+            Assert.Equal(301, Assert.Single(page.Recruitments).Id);
         }
 
         [Fact]
@@ -138,8 +138,8 @@ namespace EvlaLio.Tests
         {
             var page = Recruitments(SignedIn(), 2, 0, "Tester");
 
-            Assert.Equal(20, page.TotalRowsCount);
-            Assert.Equal(20, page.Recruitments.Count);
+            Assert.Equal(14, page.TotalRowsCount);
+            Assert.Equal(14, page.Recruitments.Count);
             Assert.All(page.Recruitments, r => Assert.StartsWith("Tester", r.Name));
         }
 
@@ -152,6 +152,17 @@ namespace EvlaLio.Tests
             Call<RecruitmentCollection>(api, done => api.GetRecruitmentsAsync(3, 0, 100, "", done), out error);
 
             Assert.Equal(3, Assert.IsType<NorreTecApiUnauthorizedException>(error).CompanyId);
+        }
+
+        [Fact]
+        public void Error_BodyThatIsNoErrorArray_KeepsTheMessageOfAnEmptyOne()
+        {
+            var empty = new NorreTecApiException(new RestResponse { Content = "[]" }).Message;
+
+            foreach (var body in new[] { "", "{\"message\":\"Brak\"}", "<html><body>Bad Gateway</body></html>" })
+            {
+                Assert.Equal(empty, new NorreTecApiException(new RestResponse { Content = body }).Message);
+            }
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace EvlaLio.Tests
             var item = new Outlook.MailItem { SenderName = "Jan Testowy", SenderEmailAddress = mail };
             item.Attachments.Add(new Outlook.Attachment("CV_Jan.txt", new byte[10]));
             item.Attachments.Add(new Outlook.Attachment("list.txt", new byte[20]));
+            item.Attachments.Add(new Outlook.Attachment("list.txt", new byte[30]));
             app.ActiveExplorer().Selection.Add(item);
             var password = "zle-haslo";
             var answered = new HashSet<Form>();
@@ -98,7 +99,7 @@ namespace EvlaLio.Tests
                 Assert.Contains(string.Format(UserDialogResources.CandidateSuccessfullyAddedToRecruitment, "Programista .NET"), ui.Messages.Last());
                 var stored = Stored(mail);
                 Assert.Equal("Janek", stored.FirstName);
-                Assert.Equal(new[] { "CV_Jan.txt:Resume", "list.txt:CustomFile" }, stored.Files.Select(f => f.Name + ":" + f.Kind).OrderBy(x => x));
+                Assert.Equal(new[] { "CV_Jan.txt:Resume", "list (2).txt:CustomFile", "list.txt:CustomFile" }, stored.Files.Select(f => f.Name + ":" + f.Kind).OrderBy(x => x, StringComparer.Ordinal));
                 Assert.Contains(_fixture.Service.Applications, a => a.CandidateId == stored.Id && a.RecruitmentId == 101);
             }
         }
@@ -158,12 +159,13 @@ namespace EvlaLio.Tests
         }
 
         [Theory]
-        [InlineData(true, FileKind.CustomFile)]
-        [InlineData(false, FileKind.Resume)]
-        public void ExistingCandidatesResumeGoesAsAttachmentOnlyWhenTheUserAgrees(bool answer, FileKind kind)
+        [InlineData(true, FileKind.CustomFile, null)]
+        [InlineData(false, FileKind.Resume, null)]
+        [InlineData(true, FileKind.CustomFile, 101)]
+        public void ExistingCandidatesResumeGoesAsAttachmentOnlyWhenTheUserAgrees(bool answer, FileKind kind, int? recruitmentId)
         {
             var mail = ExistingCandidate();
-            var view = Send(mail, Files("cv.txt"), null, answer);
+            var view = Send(mail, Files("cv.txt"), recruitmentId, answer);
             Assert.Equal(string.Format(UserDialogResources.WantsToSendResumesAsAttachmentsQuestionForSingleCandidate, UserDialogResources.System), view.Questions.Single());
             Assert.Equal(kind, Stored(mail).Files.Single().Kind);
         }
