@@ -8,9 +8,9 @@ namespace EvlaLio.Exceptions
     internal class NorreTecApiUnauthorizedException : Exception
     {
         public int CompanyId { get; private set; }
-        public NorreTecApiUnauthorizedException(object p)
+        public NorreTecApiUnauthorizedException(object companyId)
         {
-            CompanyId = int.Parse(p.ToString());
+            CompanyId = int.Parse(companyId.ToString());
         }
     }
 }
