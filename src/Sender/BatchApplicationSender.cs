@@ -88,8 +88,7 @@ namespace EvlaLio.Sender
 
         private int GetCompanyId()
         {
-            var companyId = _viewModel.RecruitmentViewModel.SelectedCompany.Id;
-            return companyId;
+            return _viewModel.RecruitmentViewModel.SelectedCompany.Id;
         }
 
         private bool UserSelectedRecruitment()
