@@ -52,12 +52,12 @@ namespace EvlaLio.Client
         {
             // All four values go out as query string parameters, so the query keeps the form
             // companyId=..&Offset=..&Limit=..&Prefix=.. even when prefix is empty.
-            var restRequrest = new RestRequest("Recruitments");
-            restRequrest.AddParameter("companyId", companyId, ParameterType.QueryString);
-            restRequrest.AddParameter("Offset", offset, ParameterType.QueryString);
-            restRequrest.AddParameter("Limit", limit, ParameterType.QueryString);
-            restRequrest.AddParameter("Prefix", prefix, ParameterType.QueryString);
-            ExecuteAsync(restRequrest, callback);
+            var request = new RestRequest("Recruitments");
+            request.AddParameter("companyId", companyId, ParameterType.QueryString);
+            request.AddParameter("Offset", offset, ParameterType.QueryString);
+            request.AddParameter("Limit", limit, ParameterType.QueryString);
+            request.AddParameter("Prefix", prefix, ParameterType.QueryString);
+            ExecuteAsync(request, callback);
         }
 
         public void AddCandidate(int companyId, Candidate candidate)
